@@ -1,0 +1,92 @@
+// Example host: plays the SIMPL+ host's part for the module on the stand-in runtime, with the
+// stand-in switch on its serial line (none with --no-device). Typed lines drive the inputs.
+using System.Reflection;
+using System.Threading.Channels;
+using Crestron.Logos.SplusObjects;
+using Stubs.Switch;
+using UserModule_ZALLATRA;
+
+namespace Example;
+
+public static class Program
+{
+    public static Task Main(string[] args)
+    {
+        return Run(Console.In, Console.Out, !args.Contains("--no-device"), "ZALLATRA");
+    }
+
+    /// <summary>Starts the module as the host does, then reads typed lines until the input ends.</summary>
+    public static async Task Run(TextReader input, TextWriter output, bool device, string instanceName)
+    {
+        output = TextWriter.Synchronized(output);
+        var module = new UserModuleClass_ZALLATRA(instanceName, "1", CrestronStringEncoding.eEncodingASCII);
+        module.LogosSplusInitialize();
+        var inputs = SignalNames.Of(module, module.m_DigitalInputList, "DigitalInput");
+        var rx = SignalNames.Of(module, module.m_StringInputList, "AnalogSerialInput")["RX$"];
+        var sw = new SwitchStandIn();
+        // The switch's answers wait here, so each reaches RX$ only after the handler that sent
+        // the command has ended, as on a serial line.
+        var line = Channel.CreateUnbounded<string>();
+        foreach (var (name, signal) in SignalNames.Of(module, module.m_DigitalOutputList, "DigitalOutput"))
+            signal.Changed += value => output.WriteLine($"{name} = {value}");
+        foreach (var (name, signal) in SignalNames.Of(module, module.m_StringOutputList, "AnalogSerialOutput"))
+            signal.Changed += value =>
+            {
+                output.WriteLine($"{name} = \"{value.Replace("\r", "\\r").Replace("\n", "\\n")}\"");
+                if (device && name == "TX$") line.Writer.TryWrite(sw.Answer(value));
+            };
+        module.LogosSimplSharpInitialize();
+        module.FunctionMain(null);
+        var serial = Task.Run(async () =>
+        {
+            await foreach (var answer in line.Reader.ReadAllAsync())
+                if (answer != "") rx.Append(answer);
+        });
+
+        while (await input.ReadLineAsync() is string typed)
+        {
+            var parts = typed.Split(' ', 2);
+            string name = parts[0].Trim();
+            string level = parts.Length > 1 ? parts[1].Trim() : null;
+            if (name == "") continue;
+            if (name == "RX$")
+                rx.Append((parts.Length > 1 ? parts[1] : "").Replace("\\r", "\r").Replace("\\n", "\n"));
+            else if (!inputs.TryGetValue(name, out var signal))
+                output.WriteLine($"no input named {name}");
+            else if (level == null)
+            {
+                signal.Value = 1;
+                signal.Value = 0;
+            }
+            else if (level == "0" || level == "1")
+                signal.Value = ushort.Parse(level);
+            else
+                output.WriteLine($"{name}: the level must be 0 or 1");
+        }
+        line.Writer.Complete();
+        await serial;
+    }
+}
+
+/// <summary>The module's signals by its own names, read from its join constants ("NAME__DigitalInput__"
+/// and so on); array elements, which take consecutive joins from one constant, are NAME[1], NAME[2]...</summary>
+public static class SignalNames
+{
+    public static Dictionary<string, T> Of<T>(SplusObject module, Dictionary<uint, T> joins, string kind)
+    {
+        string suffix = "__" + kind + "__";
+        var constants = module.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Static)
+            .Where(f => f.IsLiteral && f.Name.EndsWith(suffix))
+            .Select(f => (Name: f.Name[..^suffix.Length].Replace("__DOLLAR__", "$"), Join: (uint)f.GetRawConstantValue()))
+            .ToList();
+        (string Name, uint Join) Base(uint join) => constants.Where(c => c.Join <= join).MaxBy(c => c.Join);
+        var names = new Dictionary<string, T>();
+        foreach (var (join, signal) in joins)
+        {
+            var constant = Base(join);
+            bool array = joins.Keys.Count(j => Base(j) == constant) > 1;
+            names[array ? $"{constant.Name}[{join - constant.Join + 1}]" : constant.Name] = signal;
+        }
+        return names;
+    }
+}
