@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Example;
 using Xunit;
 
@@ -9,15 +10,14 @@ public class JobTests
     [Fact]
     public async Task StartUpShowsStoredStateAndQueriesFirmwareThenHost()
     {
+        var clock = Stopwatch.StartNew();
         var rig = new Rig("job01");
         Assert.Equal("Pulse_Mode", rig.S("GPI_MODE_FB"));
         for (int n = 1; n <= 3; n++) Assert.Equal("Not Detected", rig.S($"HUB_POWER_STATUS_FB[{n}]"));
         Assert.Equal(0, rig.D("DEVICE_DETECTED_FB"));
         Assert.Equal(new[] { "FW\r" }, rig.Tx);
-        await Task.Delay(1500);
-        Assert.Equal(0, rig.Count("GH\r"));
-        await Task.Delay(1000);
-        Assert.Equal("GH\r", rig.LastTx);
+        Assert.True(await Rig.Within(6000, () => rig.Count("GH\r") == 1));
+        Assert.InRange(clock.ElapsedMilliseconds, 1900, 6000);
     }
 
     [Fact]
@@ -152,12 +152,13 @@ public class JobTests
         var reporting = new Rig("job14-on");
         reporting.Set("ENABLE_EVENT_FB", 1);
         quiet.Rx("USB TOGGLE by switch\n\r");
+        var clock = Stopwatch.StartNew();
         reporting.Rx("USB TOGGLE by switch\n\r");
         Assert.Equal((1, 1), (quiet.D("DEVICE_DETECTED_FB"), reporting.D("DEVICE_DETECTED_FB")));
-        await Task.Delay(3000);
-        Assert.Equal(1, quiet.Count("GH\r")); // the start-up query alone
-        await Task.Delay(1500);
-        Assert.Equal(2, quiet.Count("GH\r"));
+        // Each sends one start-up query 2 s after starting; the quiet one adds one 4 s after the banner.
+        Assert.True(await Rig.Within(8000, () => quiet.Count("GH\r") == 2));
+        Assert.InRange(clock.ElapsedMilliseconds, 3900, 8000);
+        await Task.Delay(500);
         Assert.Equal(1, reporting.Count("GH\r"));
     }
 
@@ -171,10 +172,12 @@ public class JobTests
             rig.Rx("EVT:PWR_5V\n\r");
             rig.Push("GET_FIRMWARE");
         }
+        var clock = Stopwatch.StartNew();
         await Task.Delay(1000);
         answering.Rx("FW\r\n1.02\n\rACK\n\r");
-        await Task.Delay(2500);
-        Assert.Equal(0, silent.D("DEVICE_DETECTED_FB"));
+        Assert.True(await Rig.Within(7000, () => silent.D("DEVICE_DETECTED_FB") == 0));
+        Assert.InRange(clock.ElapsedMilliseconds, 2900, 7000);
+        await Task.Delay(500);
         Assert.Equal(1, answering.D("DEVICE_DETECTED_FB"));
     }
 

@@ -33,5 +33,12 @@ sealed class Rig
     public string S(string name) { return strings[name].Value; }
     public string LastTx { get { lock (Tx) return Tx[^1]; } }
     public int Count(string tx) { lock (Tx) return Tx.Count(t => t == tx); }
+    /// <summary>Waits until the condition holds or the time is up; tells whether it holds.</summary>
+    public static async Task<bool> Within(int milliseconds, Func<bool> condition)
+    {
+        for (var clock = System.Diagnostics.Stopwatch.StartNew(); !condition() && clock.ElapsedMilliseconds < milliseconds;) await Task.Delay(50);
+        return condition();
+    }
+
     public string[] Hosts() { return new[] { "HOST_NONE_FB", "HOST_PC1_FB", "HOST_PC2_FB" }.Where(h => D(h) == 1).ToArray(); }
 }
