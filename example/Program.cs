@@ -19,28 +19,24 @@ public static class Program
     public static async Task Run(TextReader input, TextWriter output, bool device, string instanceName)
     {
         output = TextWriter.Synchronized(output);
-        var module = new UserModuleClass_ZALLATRA(instanceName, "1", CrestronStringEncoding.eEncodingASCII);
-        module.LogosSplusInitialize();
-        var inputs = SignalNames.Of(module, module.m_DigitalInputList, "DigitalInput");
-        var rx = SignalNames.Of(module, module.m_StringInputList, "AnalogSerialInput")["RX$"];
+        var host = new ModuleHost(instanceName);
         var sw = new SwitchStandIn();
         // The switch's answers wait here, so each reaches RX$ only after the handler that sent
         // the command has ended, as on a serial line.
         var line = Channel.CreateUnbounded<string>();
-        foreach (var (name, signal) in SignalNames.Of(module, module.m_DigitalOutputList, "DigitalOutput"))
+        foreach (var (name, signal) in host.DigitalOutputs)
             signal.Changed += value => output.WriteLine($"{name} = {value}");
-        foreach (var (name, signal) in SignalNames.Of(module, module.m_StringOutputList, "AnalogSerialOutput"))
+        foreach (var (name, signal) in host.StringOutputs)
             signal.Changed += value =>
             {
                 output.WriteLine($"{name} = \"{value.Replace("\r", "\\r").Replace("\n", "\\n")}\"");
                 if (device && name == "TX$") line.Writer.TryWrite(sw.Answer(value));
             };
-        module.LogosSimplSharpInitialize();
-        module.FunctionMain(null);
+        host.Start();
         var serial = Task.Run(async () =>
         {
             await foreach (var answer in line.Reader.ReadAllAsync())
-                if (answer != "") rx.Append(answer);
+                if (answer != "") host.Rx.Append(answer);
         });
 
         while (await input.ReadLineAsync() is string typed)
@@ -50,8 +46,8 @@ public static class Program
             string level = parts.Length > 1 ? parts[1].Trim() : null;
             if (name == "") continue;
             if (name == "RX$")
-                rx.Append((parts.Length > 1 ? parts[1] : "").Replace("\\r", "\r").Replace("\\n", "\n"));
-            else if (!inputs.TryGetValue(name, out var signal))
+                host.Rx.Append((parts.Length > 1 ? parts[1] : "").Replace("\\r", "\r").Replace("\\n", "\n"));
+            else if (!host.Inputs.TryGetValue(name, out var signal))
                 output.WriteLine($"no input named {name}");
             else if (level == null)
             {
@@ -65,6 +61,33 @@ public static class Program
         }
         line.Writer.Complete();
         await serial;
+    }
+}
+
+/// <summary>The module as the host joins it: created and initialized, its signals found by name, so that
+/// the host can wire them before Start runs the rest of the start sequence.</summary>
+public sealed class ModuleHost
+{
+    readonly UserModuleClass_ZALLATRA module;
+    public readonly Dictionary<string, DigitalInput> Inputs;
+    public readonly Dictionary<string, DigitalOutput> DigitalOutputs;
+    public readonly Dictionary<string, StringOutput> StringOutputs;
+    public readonly BufferInput Rx;
+
+    public ModuleHost(string instanceName)
+    {
+        module = new UserModuleClass_ZALLATRA(instanceName, "1", CrestronStringEncoding.eEncodingASCII);
+        module.LogosSplusInitialize();
+        Inputs = SignalNames.Of(module, module.m_DigitalInputList, "DigitalInput");
+        DigitalOutputs = SignalNames.Of(module, module.m_DigitalOutputList, "DigitalOutput");
+        StringOutputs = SignalNames.Of(module, module.m_StringOutputList, "AnalogSerialOutput");
+        Rx = SignalNames.Of(module, module.m_StringInputList, "AnalogSerialInput")["RX$"];
+    }
+
+    public void Start()
+    {
+        module.LogosSimplSharpInitialize();
+        module.FunctionMain(null);
     }
 }
 

@@ -1,36 +1,25 @@
-using Crestron.Logos.SplusObjects;
 using Example;
-using UserModule_ZALLATRA;
 
 namespace Tests;
 
-/// <summary>The module as the host joins it: started with the three start members, its signals found by name.</summary>
+/// <summary>The module started as the example host starts it, with what it sends on TX$ recorded.</summary>
 sealed class Rig
 {
-    readonly Dictionary<string, DigitalInput> inputs;
-    readonly Dictionary<string, DigitalOutput> digital;
-    readonly Dictionary<string, StringOutput> strings;
-    readonly BufferInput rx;
+    readonly ModuleHost host;
     public readonly List<string> Tx = new();
 
     public Rig(string instanceName)
     {
-        var module = new UserModuleClass_ZALLATRA(instanceName, "1", CrestronStringEncoding.eEncodingASCII);
-        module.LogosSplusInitialize();
-        inputs = SignalNames.Of(module, module.m_DigitalInputList, "DigitalInput");
-        digital = SignalNames.Of(module, module.m_DigitalOutputList, "DigitalOutput");
-        strings = SignalNames.Of(module, module.m_StringOutputList, "AnalogSerialOutput");
-        rx = SignalNames.Of(module, module.m_StringInputList, "AnalogSerialInput")["RX$"];
-        strings["TX$"].Changed += text => { lock (Tx) Tx.Add(text); };
-        module.LogosSimplSharpInitialize();
-        module.FunctionMain(null);
+        host = new ModuleHost(instanceName);
+        host.StringOutputs["TX$"].Changed += text => { lock (Tx) Tx.Add(text); };
+        host.Start();
     }
 
-    public void Push(string name) { inputs[name].Value = 1; inputs[name].Value = 0; }
-    public void Set(string name, ushort level) { inputs[name].Value = level; }
-    public void Rx(params string[] chunks) { foreach (var chunk in chunks) rx.Append(chunk); }
-    public ushort D(string name) { return digital[name].Value; }
-    public string S(string name) { return strings[name].Value; }
+    public void Push(string name) { host.Inputs[name].Value = 1; host.Inputs[name].Value = 0; }
+    public void Set(string name, ushort level) { host.Inputs[name].Value = level; }
+    public void Rx(params string[] chunks) { foreach (var chunk in chunks) host.Rx.Append(chunk); }
+    public ushort D(string name) { return host.DigitalOutputs[name].Value; }
+    public string S(string name) { return host.StringOutputs[name].Value; }
     public string LastTx { get { lock (Tx) return Tx[^1]; } }
     public int Count(string tx) { lock (Tx) return Tx.Count(t => t == tx); }
     /// <summary>Waits until the condition holds or the time is up; tells whether it holds.</summary>

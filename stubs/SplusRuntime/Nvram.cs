@@ -18,20 +18,20 @@ namespace Crestron.SimplSharp.CrestronIO
     public class SplusStructureBase
     {
         readonly string path;
+        readonly List<FieldInfo> fields = new List<FieldInfo>();
         string saved;
 
-        public SplusStructureBase(SplusObject owner) { path = owner.InstanceName + ".nvram"; }
-
-        IEnumerable<FieldInfo> Fields()
+        public SplusStructureBase(SplusObject owner)
         {
+            path = owner.InstanceName + ".nvram";
             foreach (var field in GetType().GetFields())
-                if (field.FieldType == typeof(CrestronString) && field.IsDefined(typeof(SplusStructAttribute))) yield return field;
+                if (field.FieldType == typeof(CrestronString) && field.IsDefined(typeof(SplusStructAttribute))) fields.Add(field);
         }
 
         string Serialize()
         {
             var values = new Dictionary<string, string>();
-            foreach (var field in Fields()) values[field.Name] = (CrestronString)field.GetValue(this);
+            foreach (var field in fields) values[field.Name] = (CrestronString)field.GetValue(this);
             return JsonSerializer.Serialize(values);
         }
 
@@ -41,7 +41,7 @@ namespace Crestron.SimplSharp.CrestronIO
             if (load && File.Exists(path))
             {
                 var values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-                foreach (var field in Fields())
+                foreach (var field in fields)
                     if (values.TryGetValue(field.Name, out var value)) ((CrestronString)field.GetValue(this)).UpdateValue(value);
             }
             saved = Serialize();

@@ -77,7 +77,7 @@ namespace Crestron.Logos.SplusObjects
                 pendingWaits[name] = wait;
                 wait.Timer = new Timer(_ => RunExclusive(() =>
                 {
-                    if (pendingWaits.TryGetValue(name, out var pending) && pending == wait) wait.Callback(wait);
+                    if (IsPending(wait)) wait.Callback(wait);
                 }), null, hundredths * 10, Timeout.Infinite);
             }
         }
@@ -94,9 +94,15 @@ namespace Crestron.Logos.SplusObjects
         {
             lock (gate)
             {
-                if (pendingWaits.TryGetValue(wait.Name, out var pending) && pending == wait) pendingWaits.Remove(wait.Name);
+                if (IsPending(wait)) pendingWaits.Remove(wait.Name);
                 wait.Timer.Dispose();
             }
+        }
+
+        /// <summary>Whether this wait, not a cancelled one or a later one of the same name, is pending under its name.</summary>
+        bool IsPending(Wait wait)
+        {
+            return pendingWaits.TryGetValue(wait.Name, out var pending) && pending == wait;
         }
     }
 }
