@@ -159,7 +159,7 @@ namespace UserModule_ZALLATRA
     
     __context__.SourceCodeLine = 104;
     // Drops the first four characters of the frame. For "EVT:HOST_1\n\r" the output is
-    // ":HOST_1\n\r", starting at position 5. The trailing delimiter is kept.
+    // "HOST_1\n\r", starting at position 5. The trailing delimiter is kept.
     EVENTDATA_FB  .UpdateValue ( Functions.Mid ( EVENTDATA , (int)( 5 ) , (int)( Functions.Length( EVENTDATA ) ) )  ) ; 
     __context__.SourceCodeLine = 106;
     if ( Functions.TestForTrue ( Functions.Find( "HOST_1" , EVENTDATA ))  ) 
