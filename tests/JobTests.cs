@@ -11,7 +11,7 @@ public class JobTests
     public async Task StartUpShowsStoredStateAndQueriesFirmwareThenHost()
     {
         var clock = Stopwatch.StartNew();
-        var rig = new Rig("job01");
+        var rig = new Rig("start-up");
         Assert.Equal("Pulse_Mode", rig.S("GPI_MODE_FB"));
         for (int n = 1; n <= 3; n++) Assert.Equal("Not Detected", rig.S($"HUB_POWER_STATUS_FB[{n}]"));
         Assert.Equal(0, rig.D("DEVICE_DETECTED_FB"));
@@ -23,7 +23,7 @@ public class JobTests
     [Fact]
     public void HostSelectionSendsSelectAndReplyLeavesOneHostHigh()
     {
-        var rig = new Rig("job02");
+        var rig = new Rig("host-select");
         rig.Push("SELECT_HOST_PC1");
         Assert.Equal("SH 1\r", rig.LastTx);
         rig.Rx("SH 1\r\n\r", "ACK\n\r");
@@ -41,7 +41,7 @@ public class JobTests
     [Fact]
     public void FirmwareReplyGivesFirmwareText()
     {
-        var rig = new Rig("job03");
+        var rig = new Rig("firmware");
         rig.Push("GET_FIRMWARE");
         Assert.Equal("FW\r", rig.LastTx);
         rig.Rx("FW\r\n1.02\n\r", "ACK\n\r");
@@ -52,7 +52,7 @@ public class JobTests
     [Fact]
     public void LastSwitchCauseReplyGivesCause()
     {
-        var rig = new Rig("job04");
+        var rig = new Rig("switch-cause");
         rig.Push("GET_LAST_SWITCH_CAUSE");
         Assert.Equal("GCAUSE\r", rig.LastTx);
         rig.Rx("GCAUSE\r\nButton\n\r", "ACK\n\r");
@@ -62,7 +62,7 @@ public class JobTests
     [Fact]
     public void PortCurrentGoesToThatPortOnly()
     {
-        var rig = new Rig("job05");
+        var rig = new Rig("port-current");
         rig.Push("GET_DEVICE_CURENT[2]");
         Assert.Equal("GDI 2\r", rig.LastTx);
         rig.Rx("GDI 2\r\n0.25\n\r", "ACK\n\r");
@@ -73,7 +73,7 @@ public class JobTests
     [Fact]
     public void HubPowerMapsZeroAndOneAndKeepsTextForOtherValues()
     {
-        var rig = new Rig("job06");
+        var rig = new Rig("hub-power");
         rig.Push("GET_HUB_POWERSTATUS[3]");
         Assert.Equal("GHPW 3\r", rig.LastTx);
         rig.Rx("GHPW 3\r\n7\n\rACK\n\r");
@@ -91,7 +91,7 @@ public class JobTests
     [InlineData("BUTTON_LOCK", "SLCK")]
     public void LevelInputSendsItsLevel(string input, string command)
     {
-        var rig = new Rig("job07-09-" + command);
+        var rig = new Rig("level-" + command);
         rig.Set(input, 1);
         Assert.Equal(command + " 1\r", rig.LastTx);
         rig.Set(input, 0);
@@ -101,17 +101,17 @@ public class JobTests
     [Fact]
     public void GpiModeIsSentShownAndKeptAcrossRestart()
     {
-        var rig = new Rig("job10");
+        var rig = new Rig("gpi-mode");
         rig.Set("SET_GPI_MODE", 1);
         Assert.Equal("SGMOD 1\r", rig.LastTx);
         Assert.Equal("Level_Mode", rig.S("GPI_MODE_FB"));
-        var restarted = new Rig("job10");
+        var restarted = new Rig("gpi-mode");
         Assert.Equal("Level_Mode", restarted.S("GPI_MODE_FB"));
         restarted.Set("SET_GPI_MODE", 1);
         restarted.Set("SET_GPI_MODE", 0);
         Assert.Equal("SGMOD 0\r", restarted.LastTx);
         Assert.Equal("Pulse_Mode", restarted.S("GPI_MODE_FB"));
-        Assert.Equal("Pulse_Mode", new Rig("job10").S("GPI_MODE_FB"));
+        Assert.Equal("Pulse_Mode", new Rig("gpi-mode").S("GPI_MODE_FB"));
     }
 
     [Theory]
@@ -119,7 +119,7 @@ public class JobTests
     [InlineData("FACTORY_DEFAULT", "DEF\r")]
     public void PushSendsCommand(string input, string command)
     {
-        var rig = new Rig("job11-12-" + input);
+        var rig = new Rig("push-" + input);
         rig.Push(input);
         Assert.Equal(command, rig.LastTx);
     }
@@ -127,7 +127,7 @@ public class JobTests
     [Fact]
     public void EventFramesSetHostPowerAndOverCurrent()
     {
-        var rig = new Rig("job13");
+        var rig = new Rig("events");
         rig.Rx("EVT:HOST_2\n\r");
         Assert.Equal(new[] { "HOST_PC2_FB" }, rig.Hosts());
         Assert.Equal("HOST_2\n\r", rig.S("EVENTDATA_FB"));
@@ -148,8 +148,8 @@ public class JobTests
     [Fact]
     public async Task BannerQueriesHostLaterOnlyWhileEventsAreOff()
     {
-        var quiet = new Rig("job14-off");
-        var reporting = new Rig("job14-on");
+        var quiet = new Rig("banner-events-off");
+        var reporting = new Rig("banner-events-on");
         reporting.Set("ENABLE_EVENT_FB", 1);
         quiet.Rx("USB TOGGLE by switch\n\r");
         var clock = Stopwatch.StartNew();
@@ -165,8 +165,8 @@ public class JobTests
     [Fact]
     public async Task SilenceAfterCommandMarksDeviceOfflineUnlessAFrameArrives()
     {
-        var silent = new Rig("job15-silent");
-        var answering = new Rig("job15-answering");
+        var silent = new Rig("offline-silent");
+        var answering = new Rig("offline-answering");
         foreach (var rig in new[] { silent, answering })
         {
             rig.Rx("EVT:PWR_5V\n\r");
